@@ -221,6 +221,12 @@ public class Bus : MonoBehaviour
             }
         }
 
+        // No piece when the state matches no damage stage or the roll falls in a gap.
+        if (piece == null)
+        {
+            return;
+        }
+
         // The sideways part has a size of 0.8 to 1.0 and points left or right with even odds.
         float negativeMiddleAngle = Random.Range(-1f, -0.8f);
         float positiveMiddleAngle = Random.Range(0.8f, 1f);

@@ -61,6 +61,11 @@ public class Button : MonoBehaviour
         StartCoroutine(CR_Release());
     }
 
+    private void OnMouseDown()
+    {
+        OnPress();
+    }
+
     private IEnumerator CR_Release()
     {
         yield return new WaitForSeconds(0.33f);

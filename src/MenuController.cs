@@ -96,6 +96,11 @@ public class MenuController : MonoBehaviour {
 		}
 	}
 
+	// The object is the tap area over the victim choice.
+	void OnMouseDown() {
+		CycleOptions();
+	}
+
 	void LoginToGooglePlay () {
 		// Authentication is tried only on Android and only when not yet signed in.
 		if (Application.platform == RuntimePlatform.Android && !Social.localUser.authenticated) {

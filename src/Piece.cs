@@ -59,6 +59,10 @@ public class Piece : MonoBehaviour {
 		AudioManager.GetInstance().PlaySound("collect");
 	}
 
+	void OnMouseDown() {
+		Caught();
+	}
+
 	void OnCollisionEnter2D(Collision2D collision) {
 		// Only the first collision counts as a miss.
 		if(hasCollided) {
