@@ -51,13 +51,20 @@ namespace UnityEngine
         /// </summary>
         public static void LoadLevel(int level)
         {
-            objects.ToArray().Where(go => go.transform.parent == null).ToList().ForEach(go => go.Remove());
+            GameObject[] roots = objects.Where(go => go.transform.parent == null).ToArray();
+            foreach (GameObject go in roots)
+            {
+                go.Remove();
+            }
             routines.Clear();
             pendingLevel = -1;
             loading = true;
             levels[level]();
             loading = false;
-            objects.ToArray().ToList().ForEach(Wake);
+            foreach (GameObject go in objects.Where(go => go.transform.parent == null).ToArray())
+            {
+                Wake(go);
+            }
         }
 
         /// <summary>
@@ -156,7 +163,7 @@ namespace UnityEngine
             }
         }
 
-        internal static IEnumerable<GameObject> Live()
+        internal static GameObject[] Live()
         {
             return objects.Where(go => go.activeInHierarchy).ToArray();
         }
@@ -270,7 +277,7 @@ namespace UnityEngine
         /// </summary>
         private static void Physics()
         {
-            GameObject[] live = Live().ToArray();
+            GameObject[] live = Live();
             foreach (GameObject go in live)
             {
                 Rigidbody2D body = go.GetComponent<Rigidbody2D>();

@@ -156,12 +156,6 @@ namespace UnityEngine
             get { return gameObject.transform; }
         }
 
-        public override string name
-        {
-            get { return gameObject.name; }
-            set { gameObject.name = value; }
-        }
-
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
