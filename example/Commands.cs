@@ -10,14 +10,15 @@ public static class Commands
     public static void Execute(string line)
     {
         string[] words = line.Trim().Split(' ', 2);
+        string argument = words.Length > 1 ? words[1] : "";
         float seconds;
         switch (words[0])
         {
             case "tap":
-                GameObject target = Engine.Find(words.Length > 1 ? words[1] : "");
+                GameObject target = Engine.Find(argument);
                 if (target == null)
                 {
-                    Console.WriteLine("nothing active is named " + (words.Length > 1 ? words[1] : "that"));
+                    Console.WriteLine("nothing active is named " + argument);
                 }
                 else
                 {
@@ -31,7 +32,7 @@ public static class Commands
                 Engine.Finger(TouchPhase.Began, new Vector2(400f, 800f));
                 Engine.Finger(TouchPhase.Moved, new Vector2(400f, 600f));
                 break;
-            case "wait" when words.Length > 1 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds):
+            case "wait" when float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds):
                 Engine.Run(seconds);
                 break;
             case "show":

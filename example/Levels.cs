@@ -65,10 +65,15 @@ public static class Levels
 
     private static T Add<T>(string name, Transform parent = null, bool active = true) where T : Component, new()
     {
+        return Make(name, parent, active).AddComponent<T>();
+    }
+
+    private static GameObject Make(string name, Transform parent, bool active)
+    {
         GameObject go = new GameObject(name);
         go.transform.parent = parent;
         go.SetActive(active);
-        return go.AddComponent<T>();
+        return go;
     }
 
     private static Animator Animate(GameObject go, string state, Func<Animator, string> controller)
@@ -118,10 +123,7 @@ public static class Levels
         T victim = Add<T>(name, null, false);
         typeof(T).GetField("animator").SetValue(victim, Animate(victim.gameObject, name + "_Damage_0",
             a => name + "_Damage_" + Math.Min(a.GetInteger("damage"), 4)));
-        GameObject smash = new GameObject("Smash");
-        smash.transform.parent = victim.transform;
-        smash.SetActive(false);
-        typeof(T).GetField("smash").SetValue(victim, Animate(smash, "Hit_Complete",
+        typeof(T).GetField("smash").SetValue(victim, Animate(Make("Smash", victim.transform, false), "Hit_Complete",
             a => a.state == "Hit" && a.stateTime >= 0.25f ? "Hit_Complete" : a.state));
         foreach (FieldInfo field in typeof(T).GetFields())
         {
