@@ -48,7 +48,7 @@ public class Plane : MonoBehaviour {
 			return 2.75f;
 		} else if(score>=2500 && score<3500) {
 			return 2.5f;
-		} else if(score>=3500 & score<4500) {
+		} else if(score>=3500 && score<4500) {
 			return 2.0f;
 		} else if(score>=4500 && score<5500) {
 			return 1.75f;
