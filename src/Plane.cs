@@ -166,13 +166,13 @@ public class Plane : MonoBehaviour {
 		int flickStrength = 80;
 		// The direction (-x, 1) is reflected off the normal (x, 1.1) and scaled by 80, so the
 		// pieces fly outwards.
-		Vector2 newVec2 = Vector3.Reflect(new Vector2(-flickX, -flickY), new Vector2(flickX, 1.1f));
+		Vector2 flickDirection = Vector3.Reflect(new Vector2(-flickX, -flickY), new Vector2(flickX, 1.1f));
 		piece.gameObject.SetActive(true);
 		Rigidbody2D rigidBody = piece.GetComponent<Rigidbody2D>();
 		if(rigidBody!=null) {
 			// Only pieces with a body are tracked and pushed.
 			pieces.Add(piece); 
-			rigidBody.AddForce(newVec2 * flickStrength);
+			rigidBody.AddForce(flickDirection * flickStrength);
 		} else {
 			Destroy(piece);
 		}

@@ -35,11 +35,11 @@ public class Tahir : MonoBehaviour {
 		int rand = Random.Range(0, 100);
 		Piece piece = (Piece)Instantiate(rand < 50 ? body0 : body1, new Vector3(0, 0, -6.0f), Quaternion.identity);
 		float flickX = Random.Range(0, 100) < 50 ? Random.Range(-1.0f, -0.8f) : Random.Range(0.8f, 1.0f);
-		Vector2 newVec2 = Vector3.Reflect(new Vector2(-flickX, 1.0f), new Vector2(flickX, 1.1f));
+		Vector2 flickDirection = Vector3.Reflect(new Vector2(-flickX, 1.0f), new Vector2(flickX, 1.1f));
 		piece.gameObject.SetActive(true);
 		Rigidbody2D rigidBody = piece.GetComponent<Rigidbody2D>();
 		if(rigidBody!=null) {
-			rigidBody.AddForce(newVec2 * 80);
+			rigidBody.AddForce(flickDirection * 80);
 		} else {
 			Destroy(piece);
 		}
