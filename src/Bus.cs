@@ -244,14 +244,12 @@ public class Bus : MonoBehaviour
             middleAngle = positiveMiddleAngle;
         }
 
-        Vector2 flyPath = new Vector2(middleAngle, -1f);
-
         int force = 80;
 
         // Worked example with middleAngle 1: Reflect((-1,-1), (1,1.1)) gives (3.2, 3.62), and
         // times 80 that is (256, 289.6). The normal is not unit length, so the result is longer
         // than the input. The x sign follows middleAngle.
-        flyPath = Vector3.Reflect(new Vector2(-middleAngle, -1f), new Vector2(middleAngle, 1.1f));
+        Vector2 flyPath = Vector3.Reflect(new Vector2(-middleAngle, -1f), new Vector2(middleAngle, 1.1f));
 
         piece.gameObject.SetActive(true);
 

@@ -238,13 +238,11 @@ public class Car : MonoBehaviour
             middleAngle = positiveMiddleAngle;
         }
 
-        Vector2 flyPath = new Vector2(middleAngle, -1f);
-
         int force = 80;
 
         // With middleAngle -1 the result is (-3.2, 3.62), and times 80 that is (-256, 289.6). The
         // normal is not unit length, which lengthens the result.
-        flyPath = Vector3.Reflect(new Vector2(-middleAngle, -1f), new Vector2(middleAngle, 1.1f));
+        Vector2 flyPath = Vector3.Reflect(new Vector2(-middleAngle, -1f), new Vector2(middleAngle, 1.1f));
 
         piece.gameObject.SetActive(true);
 
